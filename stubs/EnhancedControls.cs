@@ -44,10 +44,21 @@ namespace Dbasic.EnhancedControls
 			this.program = program;
 		}
 
-		// Runs the sub joined to a control's event: the one AddRunTimeEvent recorded, else name_event, when htSubs holds it.
+		// The key of a control's event: the sub's name in htSubs unless AddRunTimeEvent recorded another in htShemotAzamim.
+		private static string EventKey(string name, string eventName)
+		{
+			return (name + "_" + eventName).ToLower(b4p.cul);
+		}
+
+		public void RecordRunTimeEvent(string name, string eventName, string subName)
+		{
+			this.htShemotAzamim[EventKey(name, eventName)] = subName;
+		}
+
+		// Runs the sub joined to a control's event, when htSubs holds it.
 		public object RaiseEvent(string name, string eventName, object[] args)
 		{
-			string key = (name + "_" + eventName).ToLower(b4p.cul);
+			string key = EventKey(name, eventName);
 			object subName = this.htShemotAzamim.ContainsKey(key) ? this.htShemotAzamim[key] : key;
 			Delegate sub = (Delegate)this.program.htSubs[subName];
 			if (sub == null)
@@ -57,7 +68,7 @@ namespace Dbasic.EnhancedControls
 
 		public void AddRunTimeEvent(object obj, string name, string eventName, string subName)
 		{
-			this.htShemotAzamim[(name + "_" + eventName).ToLower(b4p.cul)] = subName;
+			this.RecordRunTimeEvent(name, eventName, subName);
 			EventInfo info = obj.GetType().GetEvent(eventName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 			info.AddEventHandler(obj, new EventHandler(delegate(object sender, EventArgs e)
 			{
@@ -118,7 +129,7 @@ namespace Dbasic.EnhancedControls
 
 		public void AddRunTimeEvent(string eventName, string subName)
 		{
-			this.program.CEnhancedObject.htShemotAzamim[(this.name + "_" + eventName).ToLower(b4p.cul)] = subName;
+			this.program.CEnhancedObject.RecordRunTimeEvent(this.name, eventName, subName);
 		}
 
 		private void combo_SelectedIndexChanged(object sender, EventArgs e)
@@ -174,7 +185,7 @@ namespace Dbasic.EnhancedControls
 
 		public void AddRunTimeEvent(string eventName, string subName)
 		{
-			this.program.CEnhancedObject.htShemotAzamim[(this.name + "_" + eventName).ToLower(b4p.cul)] = subName;
+			this.program.CEnhancedObject.RecordRunTimeEvent(this.name, eventName, subName);
 		}
 
 		private void textBox_KeyPress(object sender, KeyPressEventArgs e)
@@ -202,7 +213,7 @@ namespace Dbasic.EnhancedControls
 
 		public void AddRunTimeEvent(string eventName, string subName)
 		{
-			this.program.CEnhancedObject.htShemotAzamim[(this.name + "_" + eventName).ToLower(b4p.cul)] = subName;
+			this.program.CEnhancedObject.RecordRunTimeEvent(this.name, eventName, subName);
 		}
 
 		private void checkBox_Click(object sender, EventArgs e)
