@@ -12,11 +12,11 @@ namespace Dbasic.Tests
 {
 	public class ProgramTests
 	{
-		private delegate void Step(b4p program, ArrayList seen);
+		private delegate void Step(b4p program);
 
 		// Starts the program as Main does; once its message loop is idle, runs step on the running program,
 		// then closes the main form. Returns the program after it has ended.
-		private static b4p Run(Step step, ArrayList seen)
+		private static b4p Run(Step step)
 		{
 			Exception failure = null;
 			EventHandler idle = null;
@@ -26,7 +26,7 @@ namespace Dbasic.Tests
 				b4p running = (b4p)Thread.GetData(Thread.GetNamedDataSlot("b4p"));
 				try
 				{
-					step(running, seen);
+					step(running);
 				}
 				catch (Exception ex)
 				{
@@ -69,23 +69,23 @@ namespace Dbasic.Tests
 		public void FirstScreenAdvisesNoPair()
 		{
 			ArrayList seen = new ArrayList();
-			Run(delegate(b4p program, ArrayList s)
+			Run(delegate(b4p program)
 			{
-				s.Add(program.mainForm.Text);
-				s.Add(Combo(program, "__main_possible").Text);
-				s.Add(((Control)program.htControls["__main_detailslabel"]).Text);
-				s.Add(Strategy(program));
-				s.Add(Combo(program, "__main_details").Visible);
-			}, seen);
+				seen.Add(program.mainForm.Text);
+				seen.Add(Combo(program, "__main_possible").Text);
+				seen.Add(((Control)program.htControls["__main_detailslabel"]).Text);
+				seen.Add(Strategy(program));
+				seen.Add(Combo(program, "__main_details").Visible);
+			});
 			Assert.Equal(new object[] { "Pai Gow Strategy", "No Pair", "No more details needed", "Best low hand", false }, seen.ToArray());
 		}
 
 		[Fact]
 		public void ClosingTheMainFormEndsTheProgram()
 		{
-			b4p program = Run(delegate(b4p running, ArrayList s)
+			b4p program = Run(delegate(b4p running)
 			{
-			}, new ArrayList());
+			});
 			Assert.True(program.quitFlag);
 			Assert.Empty(program.htControls);
 		}
@@ -94,14 +94,14 @@ namespace Dbasic.Tests
 		public void HandTypeChangesTheAdvice()
 		{
 			ArrayList seen = new ArrayList();
-			Run(delegate(b4p program, ArrayList s)
+			Run(delegate(b4p program)
 			{
 				Combo(program, "__main_possible").SelectedIndex = 3;
-				s.Add(Strategy(program));
-				s.Add(Combo(program, "__main_details").Visible);
+				seen.Add(Strategy(program));
+				seen.Add(Combo(program, "__main_details").Visible);
 				Combo(program, "__main_possible").SelectedIndex = 6;
-				s.Add(Strategy(program));
-			}, seen);
+				seen.Add(Strategy(program));
+			});
 			Assert.Equal(new object[] { "Higher pair in low hand", false, "AA in low hand" }, seen.ToArray());
 		}
 
@@ -109,14 +109,14 @@ namespace Dbasic.Tests
 		public void DetailsOfFourOfAKind()
 		{
 			ArrayList seen = new ArrayList();
-			Run(delegate(b4p program, ArrayList s)
+			Run(delegate(b4p program)
 			{
 				Combo(program, "__main_possible").SelectedIndex = 5;
-				s.Add(Items(Combo(program, "__main_details")));
-				s.Add(Strategy(program));
+				seen.Add(Items(Combo(program, "__main_details")));
+				seen.Add(Strategy(program));
 				Combo(program, "__main_details").SelectedIndex = 7;
-				s.Add(Strategy(program));
-			}, seen);
+				seen.Add(Strategy(program));
+			});
 			Assert.Equal(new object[] { "+3 of a kind|+1 pair|2s, 3s, 4s|5s|6s|7s, 8s|9s, 10s, Js|Qs, Ks, As", "Best low hand", "Split" }, seen.ToArray());
 		}
 
@@ -124,17 +124,17 @@ namespace Dbasic.Tests
 		public void BankerChangesTwoPairValues()
 		{
 			ArrayList seen = new ArrayList();
-			Run(delegate(b4p program, ArrayList s)
+			Run(delegate(b4p program)
 			{
 				Combo(program, "__main_possible").SelectedIndex = 2;
-				s.Add(Combo(program, "__main_banker").Visible);
-				s.Add(((Control)program.htControls["__main_detailslabel"]).Text);
-				s.Add(Items(Combo(program, "__main_details")));
+				seen.Add(Combo(program, "__main_banker").Visible);
+				seen.Add(((Control)program.htControls["__main_detailslabel"]).Text);
+				seen.Add(Items(Combo(program, "__main_details")));
 				Combo(program, "__main_banker").SelectedIndex = 1;
-				s.Add(Items(Combo(program, "__main_details")));
+				seen.Add(Items(Combo(program, "__main_details")));
 				Combo(program, "__main_details").SelectedIndex = 2;
-				s.Add(Strategy(program));
-			}, seen);
+				seen.Add(Strategy(program));
+			});
 			Assert.Equal(new object[] { true, "Two pair total value", "6 or less|7 to 11|12 to 16|17 or more", "6 or less|7 to 11|12 to 17|18 or more", "Keep together with A-high or better, otherwise split" }, seen.ToArray());
 		}
 
@@ -142,16 +142,16 @@ namespace Dbasic.Tests
 		public void PossibleStraightOrFlushChangesTheHands()
 		{
 			ArrayList seen = new ArrayList();
-			Run(delegate(b4p program, ArrayList s)
+			Run(delegate(b4p program)
 			{
 				Click((Control)program.htControls["__main_psfyes"]);
-				s.Add(Items(Combo(program, "__main_possible")));
+				seen.Add(Items(Combo(program, "__main_possible")));
 				Combo(program, "__main_possible").SelectedIndex = 1;
-				s.Add(Items(Combo(program, "__main_details")));
-				s.Add(Strategy(program));
+				seen.Add(Items(Combo(program, "__main_details")));
+				seen.Add(Strategy(program));
 				Click((Control)program.htControls["__main_psfyes"]);
-				s.Add(Items(Combo(program, "__main_possible")));
-			}, seen);
+				seen.Add(Items(Combo(program, "__main_possible")));
+			});
 			Assert.Equal(new object[] { "No Pair|1 Pair|2 Pairs|3 Pairs|3 of a Kind|4 Aces", "9s, 10s, Js, Qs with AK|otherwise", "AK in low hand", "No Pair|1 Pair|2 Pairs|3 Pairs|3 of a Kind|4 of a Kind|5 Aces" }, seen.ToArray());
 		}
 
@@ -159,13 +159,13 @@ namespace Dbasic.Tests
 		public void TickingWithFiveAcesSelectsFourAces()
 		{
 			ArrayList seen = new ArrayList();
-			Run(delegate(b4p program, ArrayList s)
+			Run(delegate(b4p program)
 			{
 				Combo(program, "__main_possible").SelectedIndex = 6;
 				Click((Control)program.htControls["__main_psfyes"]);
-				s.Add(Combo(program, "__main_possible").Text);
-				s.Add(Strategy(program));
-			}, seen);
+				seen.Add(Combo(program, "__main_possible").Text);
+				seen.Add(Strategy(program));
+			});
 			Assert.Equal(new object[] { "4 Aces", "AA in low hand" }, seen.ToArray());
 		}
 
@@ -173,13 +173,13 @@ namespace Dbasic.Tests
 		public void StrategyBoxSwallowsTypedKeys()
 		{
 			ArrayList seen = new ArrayList();
-			Run(delegate(b4p program, ArrayList s)
+			Run(delegate(b4p program)
 			{
 				TextBox strategy = (TextBox)program.htControls["__main_strategy"];
 				Message typed = Message.Create(strategy.Handle, 0x0102, (IntPtr)'x', IntPtr.Zero);
 				typeof(TextBox).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(strategy, new object[] { typed });
-				s.Add(strategy.Text);
-			}, seen);
+				seen.Add(strategy.Text);
+			});
 			Assert.Equal(new object[] { "Best low hand" }, seen.ToArray());
 		}
 	}
