@@ -281,8 +281,8 @@ namespace Dbasic
 			try
 			{
 				this.__main_form1.show();
-				this.__main_possible.SelectedIndex = (int)var__main_nopair;
-				this.__main_banker.SelectedIndex = (int)var__main_bankerd;
+				this.__main_possible.SelectedIndex = var__main_nopair;
+				this.__main_banker.SelectedIndex = var__main_bankerd;
 				this.var__main_starting = bool.Parse("false");
 				this.__main_checkothers();
 				return "";
@@ -476,15 +476,15 @@ namespace Dbasic
 				_main_fiveaces = "5 Aces";
 				_main_fouraces = "4 Aces";
 				_main_tmpval = "4 of a Kind";
-				_main_tempnum = (int)this.__main_possible.SelectedIndex;
-				if (this.__main_psfyes.Checked.ToString(cul).ToLower(cul).ToLower(cul) == "true")
+				_main_tempnum = this.__main_possible.SelectedIndex;
+				if (this.__main_psfyes.Checked.ToString(cul).ToLower(cul) == "true")
 				{
 					this.__main_possible.Items.Remove(_main_fiveaces);
 					this.__main_possible.Items.Remove(_main_tmpval);
 					this.__main_possible.Items.Add(_main_fouraces);
 					if (CompareEqual(_main_tempnum.ToString(cul), this.var__main_fiveaces.ToString(cul)))
 					{
-						this.__main_possible.SelectedIndex = (int)this.var__main_fourofakind;
+						this.__main_possible.SelectedIndex = this.var__main_fourofakind;
 					}
 					else
 					{
@@ -514,7 +514,7 @@ namespace Dbasic
 		{
 			try
 			{
-				if ((!(this.var__main_starting.ToString().ToLower(cul).ToLower(cul) == "true")).ToString(cul).ToLower(cul).ToLower(cul) == "true")
+				if ((!(this.var__main_starting.ToString().ToLower(cul) == "true")).ToString(cul).ToLower(cul) == "true")
 				{
 					this.__main_checkothers();
 				}
@@ -531,7 +531,7 @@ namespace Dbasic
 		{
 			try
 			{
-				if ((!(this.var__main_starting.ToString().ToLower(cul).ToLower(cul) == "true")).ToString(cul).ToLower(cul).ToLower(cul) == "true")
+				if ((!(this.var__main_starting.ToString().ToLower(cul) == "true")).ToString(cul).ToLower(cul) == "true")
 				{
 					this.__main_checkothers();
 				}
@@ -591,7 +591,7 @@ namespace Dbasic
 			{
 				if (this.__main_details.Items.Count > 0)
 				{
-					if ((!(this.var__main_psfmode == "true")).ToString(cul).ToLower(cul).ToLower(cul) == "true")
+					if ((!(this.var__main_psfmode == "true")).ToString(cul).ToLower(cul) == "true")
 					{
 						bool _main_do1 = false;
 						string _main_sel1 = this.__main_possible.SelectedIndex.ToString(cul);
@@ -830,7 +830,7 @@ namespace Dbasic
 			this.__main_banker.ForeColor = Color.FromArgb(-16777216);
 			this.__main_banker.Enabled = bool.Parse("true".ToLower(cul));
 			this.__main_banker.Visible = bool.Parse("false".ToLower(cul));
-			this.__main_banker.Font = new Font(this.__main_banker.Font.Name, (float)9, this.__main_banker.Font.Style);
+			this.__main_banker.Font = new Font(this.__main_banker.Font.Name, 9, this.__main_banker.Font.Style);
 			this.__main_banker.Items.Add("Dealer");
 			this.__main_banker.Items.Add("Player");
 			this.__main_banker.Items.Add("Ignore");
@@ -849,7 +849,7 @@ namespace Dbasic
 			this.__main_bankeris.MyEnabled = bool.Parse("true".ToLower(cul));
 			this.__main_bankeris.Visible = bool.Parse("false".ToLower(cul));
 			this.__main_bankeris.Transparent = bool.Parse("false".ToLower(cul));
-			this.__main_bankeris.Font = new Font(this.__main_bankeris.Font.Name, (float)9, this.__main_bankeris.Font.Style);
+			this.__main_bankeris.Font = new Font(this.__main_bankeris.Font.Name, 9, this.__main_bankeris.Font.Style);
 			this.__main_form1.Controls.Add(this.__main_bankeris);
 			this.htControls.Add("__main_bankeris", __main_bankeris);
 			this.__main_strategy = new CEnhancedTextBox(this);
@@ -863,7 +863,7 @@ namespace Dbasic
 			this.__main_strategy.Enabled = bool.Parse("true".ToLower(cul));
 			this.__main_strategy.Visible = bool.Parse("true".ToLower(cul));
 			this.__main_strategy.Height = 40;
-			this.__main_strategy.Font = new Font(this.__main_strategy.Font.Name, (float)9, this.__main_strategy.Font.Style);
+			this.__main_strategy.Font = new Font(this.__main_strategy.Font.Name, 9, this.__main_strategy.Font.Style);
 			this.__main_strategy.multiline = bool.Parse("true".ToLower(cul));
 			this.__main_strategy.AddEvents();
 			this.__main_form1.Controls.Add(this.__main_strategy);
@@ -879,7 +879,7 @@ namespace Dbasic
 			this.__main_details.ForeColor = Color.FromArgb(-16777216);
 			this.__main_details.Enabled = bool.Parse("true".ToLower(cul));
 			this.__main_details.Visible = bool.Parse("false".ToLower(cul));
-			this.__main_details.Font = new Font(this.__main_details.Font.Name, (float)9, this.__main_details.Font.Style);
+			this.__main_details.Font = new Font(this.__main_details.Font.Name, 9, this.__main_details.Font.Style);
 			this.__main_form1.Controls.Add(this.__main_details);
 			this.htControls.Add("__main_details", __main_details);
 			this.__main_details.AddEvents();
@@ -894,7 +894,7 @@ namespace Dbasic
 			this.__main_values.Enabled = bool.Parse("true".ToLower(cul));
 			this.__main_values.Visible = bool.Parse("true".ToLower(cul));
 			this.__main_values.Height = 55;
-			this.__main_values.Font = new Font(this.__main_values.Font.Name, (float)9, this.__main_values.Font.Style);
+			this.__main_values.Font = new Font(this.__main_values.Font.Name, 9, this.__main_values.Font.Style);
 			this.__main_values.multiline = bool.Parse("true".ToLower(cul));
 			this.__main_values.AddEvents();
 			this.__main_form1.Controls.Add(this.__main_values);
@@ -910,7 +910,7 @@ namespace Dbasic
 			this.__main_possible.ForeColor = Color.FromArgb(-16777216);
 			this.__main_possible.Enabled = bool.Parse("true".ToLower(cul));
 			this.__main_possible.Visible = bool.Parse("true".ToLower(cul));
-			this.__main_possible.Font = new Font(this.__main_possible.Font.Name, (float)9, this.__main_possible.Font.Style);
+			this.__main_possible.Font = new Font(this.__main_possible.Font.Name, 9, this.__main_possible.Font.Style);
 			this.__main_possible.Items.Add("No Pair");
 			this.__main_possible.Items.Add("1 Pair");
 			this.__main_possible.Items.Add("2 Pairs");
@@ -933,7 +933,7 @@ namespace Dbasic
 			this.__main_psfyes.Enabled = bool.Parse("true".ToLower(cul));
 			this.__main_psfyes.Visible = bool.Parse("true".ToLower(cul));
 			this.__main_psfyes.Checked = bool.Parse("false".ToLower(cul));
-			this.__main_psfyes.Font = new Font(this.__main_psfyes.Font.Name, (float)9, this.__main_psfyes.Font.Style);
+			this.__main_psfyes.Font = new Font(this.__main_psfyes.Font.Name, 9, this.__main_psfyes.Font.Style);
 			this.__main_psfyes.AddEvents();
 			this.__main_form1.Controls.Add(this.__main_psfyes);
 			this.htControls.Add("__main_psfyes", __main_psfyes);
@@ -949,7 +949,7 @@ namespace Dbasic
 			this.__main_label3.MyEnabled = bool.Parse("true".ToLower(cul));
 			this.__main_label3.Visible = bool.Parse("true".ToLower(cul));
 			this.__main_label3.Transparent = bool.Parse("false".ToLower(cul));
-			this.__main_label3.Font = new Font(this.__main_label3.Font.Name, (float)9, this.__main_label3.Font.Style);
+			this.__main_label3.Font = new Font(this.__main_label3.Font.Name, 9, this.__main_label3.Font.Style);
 			this.__main_form1.Controls.Add(this.__main_label3);
 			this.htControls.Add("__main_label3", __main_label3);
 			this.__main_detailslabel = new CEnhancedLabel(this);
@@ -964,7 +964,7 @@ namespace Dbasic
 			this.__main_detailslabel.MyEnabled = bool.Parse("true".ToLower(cul));
 			this.__main_detailslabel.Visible = bool.Parse("true".ToLower(cul));
 			this.__main_detailslabel.Transparent = bool.Parse("false".ToLower(cul));
-			this.__main_detailslabel.Font = new Font(this.__main_detailslabel.Font.Name, (float)9, this.__main_detailslabel.Font.Style);
+			this.__main_detailslabel.Font = new Font(this.__main_detailslabel.Font.Name, 9, this.__main_detailslabel.Font.Style);
 			this.__main_form1.Controls.Add(this.__main_detailslabel);
 			this.htControls.Add("__main_detailslabel", __main_detailslabel);
 			this.__main_label2 = new CEnhancedLabel(this);
@@ -979,7 +979,7 @@ namespace Dbasic
 			this.__main_label2.MyEnabled = bool.Parse("true".ToLower(cul));
 			this.__main_label2.Visible = bool.Parse("true".ToLower(cul));
 			this.__main_label2.Transparent = bool.Parse("false".ToLower(cul));
-			this.__main_label2.Font = new Font(this.__main_label2.Font.Name, (float)9, this.__main_label2.Font.Style);
+			this.__main_label2.Font = new Font(this.__main_label2.Font.Name, 9, this.__main_label2.Font.Style);
 			this.__main_form1.Controls.Add(this.__main_label2);
 			this.htControls.Add("__main_label2", __main_label2);
 		}
