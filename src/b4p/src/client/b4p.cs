@@ -296,10 +296,10 @@ namespace Dbasic
 
 		private string __main_checkothers()
 		{
-			string _main_con1 = "";
+			string _main_straightorflush = "";
 			try
 			{
-				_main_con1 = "S or F ";
+				_main_straightorflush = "S or F ";
 				this.__main_details.Items.Clear();
 				this.__main_bankeris.Visible = bool.Parse("false".ToLower(cul));
 				this.__main_banker.Visible = bool.Parse("false".ToLower(cul));
@@ -348,8 +348,8 @@ namespace Dbasic
 						this.__main_values.Visible = bool.Parse("false".ToLower(cul));
 						if (this.var__main_psfmode == "true")
 						{
-							this.__main_details.Items.Add(_main_con1 + "+77 or better");
-							this.__main_details.Items.Add(_main_con1 + "+lower pair");
+							this.__main_details.Items.Add(_main_straightorflush + "+77 or better");
+							this.__main_details.Items.Add(_main_straightorflush + "+lower pair");
 							this.__main_details.Items.Add(this.var__main_otherwise);
 						}
 						else
@@ -467,37 +467,37 @@ namespace Dbasic
 
 		private string __main_psfyes_click()
 		{
-			string _main_tmpval = "";
-			int _main_tempnum = 0;
+			string _main_fourofakind = "";
+			int _main_selectedindex = 0;
 			string _main_fiveaces = "";
 			string _main_fouraces = "";
 			try
 			{
 				_main_fiveaces = "5 Aces";
 				_main_fouraces = "4 Aces";
-				_main_tmpval = "4 of a Kind";
-				_main_tempnum = this.__main_possible.SelectedIndex;
+				_main_fourofakind = "4 of a Kind";
+				_main_selectedindex = this.__main_possible.SelectedIndex;
 				if (this.__main_psfyes.Checked.ToString(cul).ToLower(cul) == "true")
 				{
 					this.__main_possible.Items.Remove(_main_fiveaces);
-					this.__main_possible.Items.Remove(_main_tmpval);
+					this.__main_possible.Items.Remove(_main_fourofakind);
 					this.__main_possible.Items.Add(_main_fouraces);
-					if (CompareEqual(_main_tempnum.ToString(cul), this.var__main_fiveaces.ToString(cul)))
+					if (CompareEqual(_main_selectedindex.ToString(cul), this.var__main_fiveaces.ToString(cul)))
 					{
 						this.__main_possible.SelectedIndex = this.var__main_fourofakind;
 					}
 					else
 					{
-						this.__main_possible.SelectedIndex = _main_tempnum;
+						this.__main_possible.SelectedIndex = _main_selectedindex;
 					}
 					this.var__main_psfmode = "true";
 				}
 				else
 				{
 					this.__main_possible.Items.Remove(_main_fouraces);
-					this.__main_possible.Items.Add(_main_tmpval);
+					this.__main_possible.Items.Add(_main_fourofakind);
 					this.__main_possible.Items.Add(_main_fiveaces);
-					this.__main_possible.SelectedIndex = _main_tempnum;
+					this.__main_possible.SelectedIndex = _main_selectedindex;
 					this.var__main_psfmode = "false";
 				}
 				this.__main_checkothers();
